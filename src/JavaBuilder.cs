@@ -33,7 +33,7 @@ namespace beldato.dingo.builder
 
 		public bool SaveSource(String path)
 		{
-			StreamWriter writer = new StreamWriter(path, true);
+			StreamWriter writer = new StreamWriter(path, false);
 			if(writer != null)
 			{
 				writer.Write(BUILDER.ToString());
@@ -98,6 +98,10 @@ namespace beldato.dingo.builder
 			if(!TYPE.GetIsEnum())
 			{
 				GenerateClassDeclaration();
+			}
+			else
+			{
+				GenerateEnumClass();
 			}
 		}
 
