@@ -126,7 +126,7 @@ namespace beldato.dingo.builder
 				while(interfaces.MoveNext())
 				{
 					TypeInfo iface = (TypeInfo) interfaces.Current;
-					BUILDER.Append("import " + iface.GetNamespace() + ";\r\n");
+					BUILDER.Append("import " + iface.GetNamespace() + "." + iface.GetName() + ";\r\n");
 				}
 			}
 			BUILDER.Append("\r\n");
@@ -138,7 +138,7 @@ namespace beldato.dingo.builder
 			BUILDER.Append(TYPE.GetModifier() + " ");
 			if(TYPE.isAbstract)
 			{
-				BUILDER.Append("abstract class " + TYPE.GetName() + " ");
+				BUILDER.Append("abstract class " + TYPE.GetName() + TYPE.getSuffix() + " ");
 			}
 			else if(TYPE.isInterface)
 			{

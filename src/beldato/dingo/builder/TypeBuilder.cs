@@ -155,7 +155,7 @@ namespace beldato.dingo.builder
 			BUILDER.Append(TYPE.GetModifier() + " ");
 			if (TYPE.isAbstract)
 			{
-				BUILDER.Append("abstract class " + TYPE.GetName() + " ");
+				BUILDER.Append("abstract class " + TYPE.GetName() + TYPE.getSuffix() + " ");
 			}
 			else
 			if (TYPE.isInterface)
