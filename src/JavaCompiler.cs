@@ -69,6 +69,12 @@ public class JavaCompiler
 			((beldato.dingo.builder.TypeBuilder) TBUILDER).SetDelegateProperty(DELEGATEPROP);
 			((beldato.dingo.builder.TypeBuilder) TBUILDER).SetDelegateField(DELEGATEFIELD);
 		}
+		else if(DELEGATE && TBUILDER is JavaBuilder)
+		{
+			((beldato.dingo.builder.JavaBuilder) TBUILDER).SetDelegateMethod(DELEGATEMETHOD);
+			((beldato.dingo.builder.JavaBuilder) TBUILDER).SetDelegateProperty(DELEGATEPROP);
+			((beldato.dingo.builder.JavaBuilder) TBUILDER).SetDelegateField(DELEGATEFIELD);
+		}
 	}
 
 	public IModelReader GetModelReader()

@@ -33,6 +33,7 @@ namespace dingo.Tests
 			TypeFactory.USING.Clear();
 			EntityResolver.ASSEMBLIES.Clear();
 			EntityResolver.BUILDERS.Clear();
+			EntityResolver.LOG = null;
 			ConversionUtil.LANGUAGE_TYPE = 2;
 		}
 

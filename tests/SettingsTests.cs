@@ -22,14 +22,15 @@ namespace dingo.Tests
 			String config = File.ReadAllText(Path.Combine(bin, "dingo.dll.config"));
 			for (int i = 0; i < settings.Length; i += 2)
 			{
-				config = Regex.Replace(config, "key=\"" + settings[i] + "\" value=\"[^\"]*\"", "key=\"" + settings[i] + "\" value=\"" + settings[i + 1] + "\"");
+				config = Regex.Replace(config, "<add key=\"" + settings[i] + "\"[^>]*>", "")
+					.Replace("</appSettings>", "<add key=\"" + settings[i] + "\" value=\"" + settings[i + 1] + "\" /></appSettings>");
 			}
 			File.WriteAllText(Path.Combine(folder, "dingo.dll.config"), config);
 			foreach (String file in Directory.GetFiles(bin, "*.dll"))
 			{
 				File.Copy(file, Path.Combine(folder, Path.GetFileName(file)), true);
 			}
-			File.Copy(Path.Combine(bin, "dingo.runtimeconfig.json"), Path.Combine(folder, "dingo.runtimeconfig.json"));
+			File.Copy(Path.Combine(bin, "dingo.runtimeconfig.json"), Path.Combine(folder, "dingo.runtimeconfig.json"), true);
 			ProcessStartInfo start = new ProcessStartInfo("dotnet", new String[] {"dingo.dll", xsd});
 			start.WorkingDirectory = folder;
 			start.RedirectStandardOutput = true;
