@@ -454,7 +454,7 @@ namespace beldato.dingo.builder
 			String fieldType = field.GetFieldType();
 			if(fieldType == null)
 			{
-				fieldType = "object";
+				fieldType = "Object";
 			}
 			builder.Append(field.GetModifier() + " " + fieldType + " " + field.GetName());
 			builder.Append(";\r\n");

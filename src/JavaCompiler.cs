@@ -158,7 +158,7 @@ public class JavaCompiler
 				if(oPath != null) {
 					oPath = oPath.Replace("\\", "/");
 					if((oPath.IndexOf(":\\") == -1) && (oPath.IndexOf(":/") == -1)){
-						oPath = Environment.CurrentDirectory.Replace("\\","/") + oPath;
+						oPath = Environment.CurrentDirectory.Replace("\\","/") + (oPath.StartsWith("/") ? "" : "/") + oPath;
 					}
 					if(!oPath.EndsWith("/")) {
 						oPath = oPath + "/";

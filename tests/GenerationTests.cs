@@ -1,7 +1,9 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Text;
 using beldato.dingo;
+using beldato.dingo.builder;
 using beldato.dingo.generator;
 using beldato.dingo.types;
 using Xunit;
@@ -65,6 +67,9 @@ namespace dingo.Tests
 			Assert.Equal(new String[] {"String", "boolean", "java.math.BigDecimal", "int", "java.util.Date", null},
 				new String[] {ConversionUtil.ConvertXsdType("token"), ConversionUtil.ConvertXsdType("boolean"), ConversionUtil.ConvertXsdType("decimal"),
 				ConversionUtil.ConvertXsdType("int"), ConversionUtil.ConvertXsdType("dateTime"), ConversionUtil.ConvertXsdType("Address")});
+			StringBuilder field = new StringBuilder();
+			new JavaBuilder().FormatFieldItem(field, new FieldInfo(null, "any", null, null));
+			Assert.EndsWith("public Object any;\r\n", field.ToString());
 			Assert.True(ConversionUtil.IsCSharpLangType("java.math.BigDecimal"));
 			Assert.False(ConversionUtil.IsCSharpLangType("bool"));
 			ConversionUtil.LANGUAGE_TYPE = 0;
@@ -91,8 +96,9 @@ namespace dingo.Tests
 			Run.Reset();
 			Hashtable types = Run.Types("<xs:complexType name='T'><xs:sequence>"
 				+ "<xs:element name='many' type='xs:int' maxOccurs='unbounded'/><xs:element name='two' type='xs:int' maxOccurs='2'/>"
-				+ "<xs:element name='one' type='xs:int' maxOccurs='1'/>"
+				+ "<xs:element name='Re-Note' type='xs:int'/><xs:element name='one' type='xs:int' maxOccurs='1'/><xs:element name='Re-Note' type='xs:int'/>"
 				+ "<xs:choice maxOccurs='unbounded'><xs:element name='inChoice' type='T'/></xs:choice></xs:sequence></xs:complexType>");
+			Assert.Equal(5, ((TypeInfo) types["T"]).GetFields().Count);
 			Assert.Equal(new String[] {"int[]", "int[]", "int", "T[]"},
 				new String[] {Run.FieldType(types, "T", "many"), Run.FieldType(types, "T", "two"), Run.FieldType(types, "T", "one"), Run.FieldType(types, "T", "inChoice")});
 		}

@@ -73,7 +73,7 @@ namespace dingo.Tests
 		{
 			String folder = Directory.CreateTempSubdirectory().FullName;
 			File.WriteAllText(Path.Combine(folder, "license.txt"), "// Garden Shop licence\r\n");
-			RunProgram(folder, Run.Example, "licenseFile", "license.txt", "outputPath", "/gen");
+			RunProgram(folder, Run.Example, "licenseFile", "license.txt", "outputPath", "gen");
 			String dir = folder + "/gen/dingo/generated/";
 			Assert.StartsWith("// Garden Shop licence\r\npackage dingo.generated;", File.ReadAllText(dir + "Lines.java"));
 			Assert.Contains("Time to Generate Source", File.ReadAllText(folder + "/jingo.log"));
@@ -120,9 +120,9 @@ namespace dingo.Tests
 		[Fact]
 		public void UseJXBExtendReadsTheCustomisationsInAppinfo()
 		{
-			String xsd = Run.Xsd("<xs:annotation><xs:appinfo><jaxb:globalBindings xmlns:jaxb='urn:jaxb' xmlns:xjc='urn:xjc'>"
+			String xsd = Run.Xsd("<xs:annotation><xs:appinfo>garden</xs:appinfo><xs:appinfo><jaxb:globalBindings xmlns:jaxb='urn:jaxb' xmlns:xjc='urn:xjc'>"
 				+ "<xjc:superClass name='com.acme.Base'/><xjc:interface name='com.acme.Marker'/></jaxb:globalBindings></xs:appinfo></xs:annotation>"
-				+ "<xs:complexType name='Plant'/><xs:complexType name='Tree'><xs:annotation><xs:appinfo>"
+				+ "<xs:complexType name='Plant'><xs:annotation><xs:appinfo>green</xs:appinfo></xs:annotation></xs:complexType><xs:complexType name='Tree'><xs:annotation><xs:appinfo>"
 				+ "<jaxb:class xmlns:jaxb='urn:jaxb' implClass='com.acme.Woody'/></xs:appinfo></xs:annotation></xs:complexType>");
 			String acme = Path.GetDirectoryName(xsd);
 			File.WriteAllText(acme + "/Base.java", "package com.acme; public class Base { }");

@@ -16,7 +16,7 @@ namespace beldato.dingo.w3c {
         
         public string FindJXBExtendValue() {
             string str = null;
-            if(Any != null && Any.Length == 1){
+            if(Any != null && Any.Length == 1 && Any[0] is System.Xml.XmlElement){
                 System.Xml.XmlElement jxb = (System.Xml.XmlElement)Any[0];
                 str = jxb.GetAttribute("implClass");
             }
@@ -26,7 +26,7 @@ namespace beldato.dingo.w3c {
         public string[] FindAllXJCInterface(){
             if(Any != null){
                 System.Collections.ArrayList list = new System.Collections.ArrayList();
-                System.Xml.XmlNodeList nodes = ((System.Xml.XmlElement)Any[0]).GetElementsByTagName("xjc:interface");
+                System.Xml.XmlNodeList nodes = Any.Length > 0 && Any[0] is System.Xml.XmlElement ? ((System.Xml.XmlElement)Any[0]).GetElementsByTagName("xjc:interface") : null;
                 if(nodes != null) {
                     foreach(System.Xml.XmlElement elem in nodes){
                         string val = elem.GetAttribute("name");
@@ -42,7 +42,7 @@ namespace beldato.dingo.w3c {
         }
         
         public string FindXJCBaseclass() {
-            if(Any != null){
+            if(Any != null && Any.Length > 0 && Any[0] is System.Xml.XmlElement){
                 System.Xml.XmlNodeList nodes = ((System.Xml.XmlElement)Any[0]).GetElementsByTagName("xjc:superClass");
                 string str = null;
                 if(nodes != null && nodes.Count == 1) {

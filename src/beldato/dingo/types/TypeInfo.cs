@@ -355,6 +355,11 @@ namespace beldato.dingo.types
 					type = type.Substring(0,1).ToUpper() + type.Substring(1);
 				}
 				
+				obj = containField(field == type ? "_" + field : field);
+				if (obj != null)
+				{
+					return obj;
+				}
 				if (field == type)
 				{
 					// add an underscore to the field name
