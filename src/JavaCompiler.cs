@@ -52,9 +52,9 @@ public class JavaCompiler
 		// Using reflection to create new instance
 		System.Type t = EntityResolver.FindType(DEFAULT_BUILDER);
 		// Get the constructor info for the Type t.
-		System.Reflection.ConstructorInfo cifcall = t.GetConstructor(new Type[] {});
+		System.Reflection.ConstructorInfo constructor = t.GetConstructor(new Type[] {});
 		// Invoke the constructor, which will return an instance.
-		TBUILDER = (beldato.dingo.builder.Builder) cifcall.Invoke(null);
+		TBUILDER = (beldato.dingo.builder.Builder) constructor.Invoke(null);
 		SB = new StringBuilder();
 		SERIALIZER = new SchemaSerializer();
 		SERIALIZER.LOG = LOG;
@@ -90,16 +90,16 @@ public class JavaCompiler
 	public void Parse(String file)
 	{
 		START_PARSE = System.DateTime.Now.Ticks;
-		ArrayList left = SERIALIZER.Parse(file);
+		ArrayList types = SERIALIZER.Parse(file);
 		END_PARSE = System.DateTime.Now.Ticks;
 
 		Directory.CreateDirectory(GeneratorDefaults.DEFAULT_OUTPUT + GeneratorDefaults.DEFAULT_NAMESPACE.Replace(".", "/"));
 		START_WRITE = END_PARSE;
 		beldato.dingo.types.TypeInfo tinfo;
-		IEnumerator its = left.GetEnumerator();
+		IEnumerator iter = types.GetEnumerator();
 		String fName;
-		while(its.MoveNext()) {
-			tinfo = (beldato.dingo.types.TypeInfo) its.Current;
+		while(iter.MoveNext()) {
+			tinfo = (beldato.dingo.types.TypeInfo) iter.Current;
 			TBUILDER.GenerateSource(tinfo, SB);
 			fName = GeneratorDefaults.DEFAULT_OUTPUT;
 			fName = fName + tinfo.GetNamespace().Replace(".", "/") + "/";
@@ -121,8 +121,8 @@ public class JavaCompiler
     
 	public void close()
 	{
-		LOG.Write("Time to Parse Schema: " + ((END_PARSE - START_PARSE)/10000) + " ms\r\n");
-		LOG.Write("Time to Generate Source: " + ((END_WRITE - START_WRITE)/10000) + " ms\r\n");
+		LOG.Write("Time to Parse Schema: " + ((END_PARSE - START_PARSE)/TimeSpan.TicksPerMillisecond) + " ms\r\n");
+		LOG.Write("Time to Generate Source: " + ((END_WRITE - START_WRITE)/TimeSpan.TicksPerMillisecond) + " ms\r\n");
 		LOG.Write("End Time: " + System.DateTime.Now.ToLongTimeString() + "\r\n");
 		LOG.Close();
 		SERIALIZER = null;
@@ -150,9 +150,9 @@ public class JavaCompiler
 				ConfigConstants.AUTOLOAD_ASSEMBLIES = (bool) reader.GetValue("autoLoad", typeof(bool));
 				String licFile = (String) reader.GetValue("licenseFile", typeof(String));
 				if(licFile != null && licFile.Trim().Length > 0) {
-					StreamReader reader2 = new StreamReader(licFile);
-					GeneratorDefaults.DEFAULT_LICENSE = reader2.ReadToEnd();
-					reader2.Close();
+					StreamReader licenseReader = new StreamReader(licFile);
+					GeneratorDefaults.DEFAULT_LICENSE = licenseReader.ReadToEnd();
+					licenseReader.Close();
 				}
 				String oPath = (String) reader.GetValue("outputPath", typeof(String));
 				if(oPath != null) {
@@ -173,9 +173,9 @@ public class JavaCompiler
 					(String) reader.GetValue("assembly", typeof(String));
 				if(assembly != null && assembly.Trim().Length > 0) {
 					String[] parsed = assembly.Split(new Char[]{','});
-					foreach(String str1 in parsed)
+					foreach(String assemblyName in parsed)
 					{
-						EntityResolver.RegisterAssembly(str1);
+						EntityResolver.RegisterAssembly(assemblyName);
 					}
 				}
 					
@@ -190,8 +190,8 @@ public class JavaCompiler
 							String fullname = (String) reader.GetValue(parsed[cnt], typeof(String));
 							Type type = EntityResolver.FindType(fullname);
 							if(type != null) {
-								Object sysT = type.GetConstructor(new Type[] {}).Invoke(null);
-								EntityResolver.RegisterBuilder(parsed[cnt], sysT);
+								Object builder = type.GetConstructor(new Type[] {}).Invoke(null);
+								EntityResolver.RegisterBuilder(parsed[cnt], builder);
 							}
 							else {
 								Console.WriteLine("could not create an instance of the builder " + fullname);
@@ -202,7 +202,7 @@ public class JavaCompiler
 						}
 					}
 				}
-				if(true == compiler.DELEGATE) {
+				if(compiler.DELEGATE) {
 					compiler.DELEGATEFIELD = (bool) reader.GetValue("delegateFields", typeof(bool));
 					compiler.DELEGATEMETHOD = (bool) reader.GetValue("delegateMethods", typeof(bool));
 					compiler.DELEGATEPROP = (bool) reader.GetValue("delegateProps", typeof(bool));
