@@ -28,9 +28,9 @@ namespace beldato.dingo.generator
 				IEnumerator iter = INTERFACES.GetEnumerator();
 				while (iter.MoveNext())
 				{
-					String name1 = (String) iter.Current;
+					String fullName = (String) iter.Current;
 					// take apart the fully qualify name to get the namespace and interface
-					String[] names = ConversionUtil.SplitNamespaceFromClass(name1);
+					String[] names = ConversionUtil.SplitNamespaceFromClass(fullName);
 					TypeInfo iinfo = new TypeInfo(names[0],names[1],true,false,null);
 					info.AddInterface(iinfo);
 				}
@@ -40,8 +40,8 @@ namespace beldato.dingo.generator
 				IEnumerator iter = USING.GetEnumerator();
 				while (iter.MoveNext())
 				{
-					String name1 = (String) iter.Current;
-					info.AddUsing(name1);
+					String usingNamespace = (String) iter.Current;
+					info.AddUsing(usingNamespace);
 				}
 			}
 			return info;

@@ -251,10 +251,10 @@ namespace beldato.dingo.types
 			{
 				try
 				{
-					System.Type javaclass = System.Type.GetType(attr,true);
+					System.Type attributeType = System.Type.GetType(attr,true);
 					AttributeInfo attrib = new AttributeInfo(this);
 					ATTRS.Add(attrib);
-					attrib.SetSystemClassType(javaclass);
+					attrib.SetSystemClassType(attributeType);
 					return attrib;
 				}
 				catch (Exception err)
@@ -300,10 +300,10 @@ namespace beldato.dingo.types
 			{
 				try
 				{
-					System.Type javaclass = System.Type.GetType(cattr,true);
+					System.Type attributeType = System.Type.GetType(cattr,true);
 					CustomAttributeInfo attrib = new CustomAttributeInfo(this);
 					CUSTATTR.Add(attrib);
-					attrib.SetSystemClassType(javaclass);
+					attrib.SetSystemClassType(attributeType);
 					return attrib;
 				}
 				catch (Exception err)
@@ -384,10 +384,10 @@ namespace beldato.dingo.types
 						field = builder.StringUtil.UpperFirstChar(field.Substring(1));
 					}
 				
-					PropertyInfo mod1 = createProperty(field,obj);
+					PropertyInfo property = createProperty(field,obj);
 					if (GeneratorDefaults.SUPPORT_XML_SERIALIZER)
 					{
-						mod1.CreateAttributeInfo(GeneratorDefaults.IGNORE_ATTRIBUTE);
+						property.CreateAttributeInfo(GeneratorDefaults.IGNORE_ATTRIBUTE);
 					}
 				}
 				if (method)
