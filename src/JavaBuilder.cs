@@ -56,7 +56,6 @@ namespace beldato.dingo.builder
 
 		public bool GenerateSource(Object type, StringBuilder builder)
 		{
-			BUILDER = null;
 			BUILDER = builder;
 			return GenerateSource(type);
 		}

@@ -55,7 +55,6 @@ namespace beldato.dingo.builder
 
 		public Boolean GenerateSource(object type,StringBuilder builder)
 		{
-			BUILDER = null;
 			BUILDER = builder;
 			return GenerateSource(type);
 		}
