@@ -174,21 +174,21 @@ namespace beldato.dingo.builder
 			if (TYPE.HasParent() || TYPE.HasInterface())
 			{
 				BUILDER.Append(": ");
-				bool imp = false;
+				bool needComma = false;
 				if (TYPE.GetBaseClass() != null && TYPE.GetBaseClass().Length > 0)
 				{
 					BUILDER.Append(TYPE.GetBaseClass());
-					imp = true;
+					needComma = true;
 				}
 				IEnumerator iter = TYPE.GetInterfaces().GetEnumerator();
 				while (iter.MoveNext())
 				{
-					if (imp)
+					if (needComma)
 					{
 						BUILDER.Append(", ");
 					}
 					BUILDER.Append(((TypeInfo) iter.Current).GetName());
-					imp = true;
+					needComma = true;
 				}
 			}
 
